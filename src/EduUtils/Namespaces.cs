@@ -1,0 +1,3 @@
+// Namespaces of the maker's library that src/ imports but takes no type from.
+namespace EduSoft.Json { }
+namespace EduUtils.GameUtil.Highlighter { }
