@@ -1,0 +1,32 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+/// <summary>
+/// Records the log lines of a test, from the scene reset on.
+/// </summary>
+public sealed class GameLog : IDisposable
+{
+    public readonly List<string> Lines = new List<string>();
+
+    public GameLog(int seed = 1)
+    {
+        EngineHost.ResetScene();
+        UnityEngine.Random.InitState(seed);
+        Application.logMessageReceived += Add;
+    }
+
+    void Add(string condition, string stackTrace, LogType type) => Lines.Add(condition);
+
+    public bool Won => Lines.Contains("Game over: won");
+
+    public bool Lost => Lines.Contains("Game over: lost");
+
+    /// <summary>
+    /// The lives the scene's LifeHUD still shows.
+    /// </summary>
+    public int Lives => Scene.Find("Lives").transform.Cast<Transform>().Count(t => t.gameObject.activeSelf);
+
+    public void Dispose() => Application.logMessageReceived -= Add;
+}
