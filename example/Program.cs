@@ -3,13 +3,14 @@
 using System;
 using UnityEngine;
 
-if (args.Length != 1 || Type.GetType(args[0] + "Scene") == null)
+Type scene = args.Length == 1 ? Type.GetType(args[0] + "Scene") : null;
+if (scene == null)
 {
     Console.WriteLine("Usage: dotnet run --project example -- NAME (a mini-game class name, Book or Effects)");
     return 1;
 }
 EngineHost.ResetScene();
-Type.GetType(args[0] + "Scene").GetMethod("Build").Invoke(null, null);
+scene.GetMethod("Build").Invoke(null, null);
 bool started = false;
 string line;
 while ((line = Console.ReadLine()) != null)

@@ -12,7 +12,7 @@ public static class Scene
     /// <summary>
     /// A blank placeholder sprite of one unit.
     /// </summary>
-    public static Sprite Blank(string name = "blank")
+    public static Sprite Blank(string name)
     {
         Sprite sprite = Sprite.Create(blankTexture, new Rect(0, 0, 100, 100), new Vector2(.5f, .5f));
         sprite.name = name;
@@ -71,13 +71,12 @@ public static class Scene
 
     public static AudioClip Clip(string name, float seconds = .5f)
     {
-        AudioClip clip = AudioClip.Create(name, (int)(seconds * 44100), 1, 44100, false);
-        return clip;
+        return AudioClip.Create(name, (int)(seconds * 44100), 1, 44100, false);
     }
 
-    public static LifeHUD Lives(int count, float y = 4.5f)
+    public static LifeHUD Lives(int count)
     {
-        GameObject go = Obj("Lives", null, -8, y);
+        GameObject go = Obj("Lives", null, -8, 4.5f);
         for (int i = 0; i < count; i++)
         {
             Image("Life" + i, go.transform, i, 0);
@@ -88,10 +87,10 @@ public static class Scene
     /// <summary>
     /// A prefab of stars that clean themselves up when they are done.
     /// </summary>
-    public static ParticleSystemCleaner Stars(float seconds = .5f)
+    public static ParticleSystemCleaner Stars()
     {
         GameObject go = Obj("Stars");
-        go.AddComponent<ParticleSystem>().duration = seconds;
+        go.AddComponent<ParticleSystem>().duration = .5f;
         ParticleSystemCleaner cleaner = go.AddComponent<ParticleSystemCleaner>();
         EngineHost.MarkPrefab(go);
         return cleaner;
@@ -99,14 +98,13 @@ public static class Scene
 
     public static string Path(Transform t) => t.parent == null ? t.name : Path(t.parent) + "/" + t.name;
 
-    static Transform[] Active() => Object.FindObjectsOfType<Transform>();
-
     /// <summary>
     /// The first active object whose path or name is the given one, or null.
     /// </summary>
     public static GameObject Find(string pathOrName)
     {
-        Transform found = Active().FirstOrDefault(t => Path(t) == pathOrName) ?? Active().FirstOrDefault(t => t.name == pathOrName);
+        Transform[] active = Object.FindObjectsOfType<Transform>();
+        Transform found = active.FirstOrDefault(t => Path(t) == pathOrName) ?? active.FirstOrDefault(t => t.name == pathOrName);
         return found == null ? null : found.gameObject;
     }
 

@@ -24,9 +24,14 @@ public sealed class GameLog : IDisposable
     public bool Lost => Lines.Contains("Game over: lost");
 
     /// <summary>
+    /// How many children of a scene object are active.
+    /// </summary>
+    public static int Active(string name) => Scene.Find(name).transform.Cast<Transform>().Count(t => t.gameObject.activeSelf);
+
+    /// <summary>
     /// The lives the scene's LifeHUD still shows.
     /// </summary>
-    public int Lives => Scene.Find("Lives").transform.Cast<Transform>().Count(t => t.gameObject.activeSelf);
+    public int Lives => Active("Lives");
 
     public void Dispose() => Application.logMessageReceived -= Add;
 }

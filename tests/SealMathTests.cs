@@ -5,13 +5,11 @@ using Xunit;
 
 public class SealMathTests
 {
-    static int Active(string name) => Scene.Find(name).transform.Cast<Transform>().Count(t => t.gameObject.activeSelf);
-
     // The number a pair of digits shows: tens appear only for 10.
     static int Shown(string name) => (Scene.Find(name + "/Tens") != null ? 10 : 0)
         + (int)Scene.Find(name + "/Units").GetComponent<ObjectSequence>().CurrentChildIndex;
 
-    static int Sum => Active("LeftFish") + Active("RightFish");
+    static int Sum => GameLog.Active("LeftFish") + GameLog.Active("RightFish");
 
     static string Right() => "Answer" + Enumerable.Range(0, 3).Single(i => Shown("Answer" + i) == Sum);
 
