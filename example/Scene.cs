@@ -1,6 +1,7 @@
 // The host's part of a Unity scene: what the editor and the scene file would make. Builds objects with
 // blank placeholder art and finds objects by name or path, for the example host and the tests.
 using System.Linq;
+using System.Reflection;
 using EduUtils.Interface;
 using EduUtils.Visual;
 using UnityEngine;
@@ -95,6 +96,12 @@ public static class Scene
         EngineHost.MarkPrefab(go);
         return cleaner;
     }
+
+    /// <summary>
+    /// Sets a private serialized field, as the editor's inspector does.
+    /// </summary>
+    public static void Set(object target, string field, object value) =>
+        target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
 
     public static string Path(Transform t) => t.parent == null ? t.name : Path(t.parent) + "/" + t.name;
 

@@ -85,6 +85,7 @@ public class PipeGameLevel : MonoBehaviour
         {
             Debug.Log("Path terminates at first  pipe");
             pathIsComplete = false;
+            _badIsConnected = false;
 
             return;
         }

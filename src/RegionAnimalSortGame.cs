@@ -84,7 +84,7 @@ public class RegionAnimalSortGame : MainGameScript
 			// Clone names end in "(Clone)", so the part before '(' is used as the voice clip name.
 			string file = _spawnedAnimal.name.Split('(')[0];
 			if (!SoundManager.getInstance().IsPlaying(SoundManager.getInstance().getLayerByName("VOICE").getSoundByName(file)))
-				StartCoroutine(PlaySound());
+				_doneCoroutine = StartCoroutine(PlaySound());
 		}
 	}
 
