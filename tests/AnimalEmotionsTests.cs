@@ -6,14 +6,11 @@ public class AnimalEmotionsTests
 {
     static readonly string[] emotions = { "Happy", "Sad", "Angry" };
 
-    // The name of the active child of a scene object.
-    static string Shown(string path) => Scene.Find(path).transform.Cast<Transform>().First(t => t.gameObject.activeSelf).name;
-
     // The emotion button that matches the face shown, or the others.
     static string[] Emotions(bool right)
     {
-        string character = Shown("Characters(Clone)");
-        string face = Shown("Characters(Clone)/" + character).Substring(character.Length);
+        string character = GameLog.Shown("Characters(Clone)").name;
+        string face = GameLog.Shown("Characters(Clone)/" + character).name.Substring(character.Length);
         return emotions.Where(e => (e == face) == right).ToArray();
     }
 

@@ -29,6 +29,13 @@ public sealed class GameLog : IDisposable
     public static int Active(string name) => Scene.Find(name).transform.Cast<Transform>().Count(t => t.gameObject.activeSelf);
 
     /// <summary>
+    /// The first active child of an object: what a sequence shows.
+    /// </summary>
+    public static Transform Shown(Transform t) => t.Cast<Transform>().First(c => c.gameObject.activeSelf);
+
+    public static Transform Shown(string path) => Shown(Scene.Find(path).transform);
+
+    /// <summary>
     /// The lives the scene's LifeHUD still shows.
     /// </summary>
     public int Lives => Active("Lives");

@@ -4,15 +4,11 @@ using Xunit;
 
 public class PiramidaTests
 {
-    // The names of the active children of a scene object.
-    static string[] Shown(string path) =>
-        Scene.Find(path).transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.name).ToArray();
-
     // The blue buttons that show the first letter of the pictured item, or the others.
     static string[] Blue(bool right)
     {
-        string letter = Shown("Item")[0].Substring(0, 1);
-        return Enumerable.Range(0, 3).Where(i => (Shown("Blue" + i + "/BlueLetter")[0] == letter) == right).Select(i => "Blue" + i).ToArray();
+        string letter = GameLog.Shown("Item").name.Substring(0, 1);
+        return Enumerable.Range(0, 3).Where(i => (GameLog.Shown("Blue" + i + "/BlueLetter").name == letter) == right).Select(i => "Blue" + i).ToArray();
     }
 
     [Fact]
@@ -28,7 +24,7 @@ public class PiramidaTests
                 Scene.Click(Blue(true)[0]);
                 EngineHost.Advance(1);
             }
-            Assert.Equal(3, Enumerable.Range(0, 3).Count(i => Shown("Red" + i).Length == 1));
+            Assert.Equal(3, Enumerable.Range(0, 3).Count(i => GameLog.Active("Red" + i) == 1));
             Assert.True(log.Won);
         }
     }

@@ -4,15 +4,11 @@ using Xunit;
 
 public class PlanetChooserTests
 {
-    // The names of the active children of a scene object.
-    static string[] Shown(string path) =>
-        Scene.Find(path).transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.name).ToArray();
-
     // The asked planet is named by the shown set; the other is the planet the set shows beside it.
     static string Planet(bool right)
     {
-        string set = Shown("Sets")[0];
-        return new[] { "Left", "Right" }.Select(s => Shown("Sets/" + set + "/" + s)[0]).Single(p => (set == "Ask" + p) == right);
+        string set = GameLog.Shown("Sets").name;
+        return new[] { "Left", "Right" }.Select(s => GameLog.Shown("Sets/" + set + "/" + s).name).Single(p => (set == "Ask" + p) == right);
     }
 
     [Fact]

@@ -4,13 +4,9 @@ using Xunit;
 
 public class PovestiDeAdormitTests
 {
-    static string Shown(Transform t) => t.Cast<Transform>().First(c => c.gameObject.activeSelf).name;
-
-    static string Shown(string path) => Shown(Scene.Find(path).transform);
-
     // The slots that show a character of the story told, or the others.
     static string[] Slots(bool right) =>
-        Enumerable.Range(0, 3).Select(i => "Slot" + i).Where(s => Shown(s).Contains(Shown("Story")) == right).ToArray();
+        Enumerable.Range(0, 3).Select(i => "Slot" + i).Where(s => GameLog.Shown(s).name.Contains(GameLog.Shown("Story").name) == right).ToArray();
 
     [Fact]
     public void PlayerWinsTheWholeGame()
@@ -21,14 +17,14 @@ public class PovestiDeAdormitTests
             EngineHost.Frame();
             for (int story = 0; story < 2; story++)
             {
-                string told = Shown("Story");
+                string told = GameLog.Shown("Story").name;
                 for (int question = 0; question < 3; question++)
                 {
                     Assert.False(log.Won);
                     Scene.Click(Slots(true).Single());
                     EngineHost.Advance(1.5f);
                     // The characters picked so far stand in the story picture; the main one is among the three.
-                    string[] placed = Scene.Find("Story/" + told).transform.Cast<Transform>().Select(Shown).ToArray();
+                    string[] placed = Scene.Find("Story/" + told).transform.Cast<Transform>().Select(t => GameLog.Shown(t).name).ToArray();
                     Assert.Equal(question + 1, placed.Distinct().Count(n => n.Contains(told)));
                     Assert.True(question < 2 || placed.Any(n => n.StartsWith("principal")));
                     EngineHost.Advance(2.5f);

@@ -9,7 +9,7 @@ public class RegionAnimalSortGameTests
         .First(s => s.transform.parent != null && s.transform.position == Scene.Find("Frame").transform.position).transform.parent.gameObject;
 
     // The shape the other shape sequence i shows.
-    static GameObject Wrong(int i) => Scene.Find("Other" + i).transform.Cast<Transform>().First(t => t.gameObject.activeSelf).gameObject;
+    static GameObject Wrong(int i) => GameLog.Shown("Other" + i).gameObject;
 
     [Fact]
     public void PlayerWinsTheWholeGame()

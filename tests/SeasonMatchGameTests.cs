@@ -4,15 +4,12 @@ using Xunit;
 
 public class SeasonMatchGameTests
 {
-    // The season a sequence shows.
-    static Transform Shown(string name) => Scene.Find(name).transform.Cast<Transform>().First(t => t.gameObject.activeSelf);
-
     // The answer slots that show the season after the prompt's, or the others.
     static string[] Answers(bool right)
     {
-        Transform prompt = Shown("Prompt");
+        Transform prompt = GameLog.Shown("Prompt");
         string next = prompt.parent.GetChild((prompt.GetSiblingIndex() + 1) % 4).name;
-        return new[] { "Answer1", "Answer2", "Answer3" }.Where(a => (Shown(a).name == next) == right).ToArray();
+        return new[] { "Answer1", "Answer2", "Answer3" }.Where(a => (GameLog.Shown(a).name == next) == right).ToArray();
     }
 
     [Fact]

@@ -4,11 +4,8 @@ using Xunit;
 
 public class SyllableWordSortTests
 {
-    // The active child of a scene object.
-    static Transform Shown(string path) => Scene.Find(path).transform.Cast<Transform>().First(t => t.gameObject.activeSelf);
-
     // The syllable count of the asked word: its text group is "Syllables" + count, and box "Box" + count takes it.
-    static int Count() => int.Parse(Shown("Picture/Texts").name.Substring(9));
+    static int Count() => int.Parse(GameLog.Shown("Picture/Texts").name.Substring(9));
 
     static string[] Wrong() => Enumerable.Range(1, 3).Where(n => n != Count()).Select(n => "Box" + n).ToArray();
 
@@ -24,8 +21,8 @@ public class SyllableWordSortTests
             {
                 Assert.False(log.Won);
                 int n = Count();
-                string word = Shown("Picture/Texts/Syllables" + n).name;
-                Assert.Equal(word, Shown("Picture/Images/Syllables" + n).name);
+                string word = GameLog.Shown("Picture/Texts/Syllables" + n).name;
+                Assert.Equal(word, GameLog.Shown("Picture/Images/Syllables" + n).name);
                 Scene.Click("Box" + n);
                 EngineHost.Advance(1.5f);
                 Assert.NotNull(Scene.Find($"Box{n}/Slot{filled[n]++}/Syllables{n}/{word}"));

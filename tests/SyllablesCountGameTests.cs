@@ -7,7 +7,7 @@ public class SyllablesCountGameTests
     // The syllables of the shown word, from its index in the word sequence: 0-6 one, 7-22 two, 23-39 three, later four.
     static int Syllables()
     {
-        int i = Scene.Find("Words(Clone)").transform.Cast<Transform>().First(t => t.gameObject.activeSelf).GetSiblingIndex();
+        int i = GameLog.Shown("Words(Clone)").GetSiblingIndex();
         return i <= 6 ? 1 : i <= 22 ? 2 : i <= 39 ? 3 : 4;
     }
 
