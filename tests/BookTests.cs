@@ -1,5 +1,7 @@
 using System.Collections.Generic;
+using EduUtils.Interface.VirtualRevista.Areas.Internal;
 using UnityEngine;
+using Random = UnityEngine.Random;
 using Xunit;
 
 public class BookTests
@@ -17,7 +19,8 @@ public class BookTests
             SpriteRenderer overlay = areas[1].GetComponent<SpriteRenderer>();
             EngineHost.Frame();
 
-            EngineHost.SetMouse(areas[1].gameObject);
+            // Near a corner of the 4 x 3 area at (2, -1): the whole area takes the mouse.
+            EngineHost.SetMouse(new Vector3(5.5f, 1.5f, 0));
             EngineHost.Frame();
             Assert.Equal(.25f, overlay.color.a);
             EngineHost.Click(areas[1].gameObject);
@@ -34,5 +37,14 @@ public class BookTests
             Assert.Empty(events);
             Assert.Equal(0f, overlay.color.a);
         }
+    }
+
+    [Fact]
+    public void BookMetadataIsPageAndIndex()
+    {
+        EngineHost.ResetScene(); Random.InitState(1);
+        VirtualBookMetadataGenerator g = ScriptableObject.CreateInstance<VirtualBookMetadataGenerator>();
+        Assert.Equal("4_1", g.Generate(new DrawnArea { Side = DrawnArea.EInAreaSide.AREA_LEFT }, 4, 0));
+        Assert.Equal("5_1", g.Generate(new DrawnArea { Side = DrawnArea.EInAreaSide.AREA_RIGHT }, 4, 0));
     }
 }

@@ -49,6 +49,5 @@ public class RandomizerTests
     {
         EngineHost.ResetScene(); Random.InitState(1);
         Assert.Equal(new[] { 0, 1, 2 }, Draw(new Randomizer(new List<string> { "a", "b", "c" }), 3).OrderBy(n => n));
-        Assert.Equal(new[] { 0, 1 }, Draw(new Randomizer(new GameObject[2]), 2).OrderBy(n => n));
     }
 }

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using UnityEngine;
 using Random = UnityEngine.Random;
-using EduUtils.Interface.VirtualRevista.Areas.Internal;
 using Xunit;
 
 public class StorageTests
@@ -22,14 +21,5 @@ public class StorageTests
         File.WriteAllText(Path.Combine(dir, "bad"), "not base64!");
         Assert.Equal("none", AndroidSecondaryStorage.GetKey("bad", "none"));
         Directory.Delete(dir, true);
-    }
-
-    [Fact]
-    public void BookMetadataIsPageAndIndex()
-    {
-        EngineHost.ResetScene(); Random.InitState(1);
-        VirtualBookMetadataGenerator g = ScriptableObject.CreateInstance<VirtualBookMetadataGenerator>();
-        Assert.Equal("4_1", g.Generate(new DrawnArea { Side = DrawnArea.EInAreaSide.AREA_LEFT }, 4, 0));
-        Assert.Equal("5_1", g.Generate(new DrawnArea { Side = DrawnArea.EInAreaSide.AREA_RIGHT }, 4, 0));
     }
 }

@@ -40,10 +40,18 @@ namespace UnityEngine
         public float pixelsPerUnit { get; private set; }
 
         /// <summary>
-        /// pivot is normalized: (.5, .5) is the centre.
+        /// pivot is normalized: (.5, .5) is the centre. As in the engine, a rect outside the texture
+        /// logs an error and gives no sprite.
         /// </summary>
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100) =>
-            new Sprite { rect = rect, pivot = pivot, pixelsPerUnit = pixelsPerUnit };
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100)
+        {
+            if (rect.x < 0 || rect.y < 0 || rect.x + rect.width > texture.width || rect.y + rect.height > texture.height)
+            {
+                Debug.LogError("Could not create sprite: the rect lies outside texture '" + texture.name + "' of " + texture.width + " x " + texture.height);
+                return null;
+            }
+            return new Sprite { rect = rect, pivot = pivot, pixelsPerUnit = pixelsPerUnit };
+        }
     }
 
     public class Texture2D : Object
