@@ -167,13 +167,14 @@ public class AnimalHouseColor : MainGameScript
         _calcCombinationRandom = new Randomizer(0, _combinationsDict.Count - 1);
         int randomIndex;
         KeyValuePair<int[], string> calResultPair;
-        // Draws again until the entry is unused and gives a different colour from the previous
-        // round.
+        bool otherColorLeft = _combinationsDict.Where((pair, n) => !UsedCombinations.Contains(n)).Any(pair => pair.Value != lastValue);
+        // Draws again until the entry is unused and, while an unused entry of another colour is
+        // left, gives a different colour from the previous round.
         do
         {
              randomIndex = _calcCombinationRandom.getRandom();
              calResultPair = _combinationsDict.ElementAt(randomIndex);
-        } while (calResultPair.Value == lastValue || UsedCombinations.Contains(randomIndex));
+        } while ((otherColorLeft && calResultPair.Value == lastValue) || UsedCombinations.Contains(randomIndex));
         UsedCombinations.Add(randomIndex);
 
         //Do Not repeat previous question's color

@@ -256,7 +256,7 @@ public class AsteroidShipDefendGame : MainGameScript
             canClick = false;
             Debug.Log("Good!");
             _goodFXSoundClip.Play();
-            asteroid.transform.DOKill();
+            asteroid._objectSequence.CurrentChild.transform.DOKill();
             GameObject boom = Instantiate(__explosiveFX, asteroid.transform.position, this.transform.rotation);
             Destroy(boom, 2.5f);
 

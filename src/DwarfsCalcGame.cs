@@ -83,15 +83,19 @@ public class DwarfsCalcGame : MainGameScript
 		Clear ();
 		DwarfsCalcDefinition selected = null;
 		bool notSelected = false;
-		// Redraws until the pick differs in story from the previous one and has not been used yet;
-		// if every remaining candidate fails this test the loop never ends.
+		// Once every definition has been asked, they may all be asked again.
+		if (_usedDefintions.Count >= _dwarfsCalcDefinitions.Count)
+			_usedDefintions.Clear ();
+		bool otherStoryLeft = _dwarfsCalcDefinitions.Exists (d => !_usedDefintions.Contains (d) && d.storyID != _lastDefinition?.storyID);
+		// Redraws until the pick has not been used yet and, while an unused definition of another
+		// story is left, differs in story from the previous one.
 		while (notSelected == false) {
 			notSelected = true;
 			if (!_definitionRandom.randomRule.hasNumbersLeft ())
 				_definitionRandom.randomRule.Reset ();
 			selected = _dwarfsCalcDefinitions [_definitionRandom.getRandom ()];
 			if (_lastDefinition != null) {
-				if (_lastDefinition.storyID == selected.storyID || _usedDefintions.Contains (selected))
+				if ((otherStoryLeft && _lastDefinition.storyID == selected.storyID) || _usedDefintions.Contains (selected))
 					notSelected = false;
 				else
 					notSelected = true;
@@ -99,7 +103,8 @@ public class DwarfsCalcGame : MainGameScript
 				notSelected = true;
 		}
 		_lastDefinition = selected;
-		// Entries are never removed, so each definition can be picked at most once per session.
+		// Entries are removed only once all are used, so each definition is picked once before any
+		// repeats.
 		_usedDefintions.Add (selected);
 
 		_spawnedImage = Instantiate<ObjectSequence> (_imageSequence);

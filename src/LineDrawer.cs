@@ -56,12 +56,12 @@ public class LineDrawer : MonoBehaviour
 
             LineRenderer lineRenderer = newLine.AddComponent<LineRenderer>();
             lineRenderer.positionCount = 2;
-            lineRenderer.widthMultiplier = 0.5f;
-            lineRenderer.startColor = Color.green;
-            lineRenderer.endColor = Color.green;
-            lineRenderer.numCapVertices = 10;
+            lineRenderer.widthMultiplier = widthMultiplier;
+            lineRenderer.startColor = startColor;
+            lineRenderer.endColor = endColor;
+            lineRenderer.numCapVertices = numCapVertices;
             lineRenderer.material = lineMaterial;
-            lineRenderer.sortingLayerName = "foreground2";
+            lineRenderer.sortingLayerName = sortingLayerName;
             lineRenderer.sortingOrder = 5;
 
             lineRenderer.SetPosition(0, newPoints[0]);

@@ -98,16 +98,9 @@ public class PipeGameLevel : MonoBehaviour
 
         BoxCollider2D lastCollider = null;
 
-        BoxCollider2D startCollider;
-        // The route is taken to leave the first pipe by the other opening of its first pair.
-        if (col.collider == firstPipe.activePipe.colliders[0].col1)
-        {
-            startCollider = firstPipe.activePipe.colliders[0].col2;
-        }
-        else
-        {
-            startCollider = firstPipe.activePipe.colliders[0].col1;
-        }
+        // The route leaves the first pipe by the other opening of the pair that the start station
+        // touches.
+        BoxCollider2D startCollider = firstPipe.activePipe.getExitCollider(col.collider);
 
         bool foundEnd = false;
         // Each pass moves one tile along, and stops when no neighbour touches the current exit or

@@ -444,6 +444,7 @@ public class PovestiDeAdormit : MainGameScript
                 if (!charactersSequences[i].gameObject.activeSelf) charactersSequences[i].gameObject.SetActive(true);
             }
             DoAsk();
+            canClick = false;
         }
     }
 

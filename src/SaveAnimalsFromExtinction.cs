@@ -161,6 +161,7 @@ public class SaveAnimalsFromExtinction : MainGameScript {
 		}
 		else if (state == FadeState.NO_CHANGE) {
 			DoAsk();
+			canClick = false;
 		}
 	}
 

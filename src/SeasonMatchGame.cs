@@ -145,7 +145,8 @@ public class SeasonMatchGame : MainGameScript
         for (int b = 1; b < seasonCount; b++)
         {
             _seasons[b].setCurrentChildIndex(a[b - 1]);
-            _seasons[b].gameObject.AddComponent<SequenceMouseEvent>().MouseEvent += OnSeasonClick;
+            if (_seasons[b].GetComponent<SequenceMouseEvent>() == null)
+                _seasons[b].gameObject.AddComponent<SequenceMouseEvent>().MouseEvent += OnSeasonClick;
         }
 
         _arrowTransform.localPosition = new Vector3(0, 0.2f, 0);

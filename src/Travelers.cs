@@ -89,8 +89,8 @@ public class Travelers : MainGameScript
 	}
 
 	/// <summary>
-	/// Resets vehicles, picks an unused traveller and a vehicle that differs from last round's,
-	/// then plays the matching requirement clip.
+	/// Resets vehicles, picks an unused traveller and a vehicle that differs from last round's
+	/// where it can, then plays the matching requirement clip.
 	/// </summary>
 	void DoAsk()
 	{	
@@ -113,12 +113,11 @@ public class Travelers : MainGameScript
 		Debug.Log("Traveler asked: "+travelerSequence.CurrentChild.name);
 		TravelerVehicle currentTravelerVehicle=travelerSequence.CurrentChild.GetComponent<TravelerVehicle>();
 
-		// The loop only ends when a different stop can be picked. A traveller whose only vehicle
-		// equals last round's never exits.
+		// Draws again while the stop is last round's, unless the traveller has no other stop.
 		do{
 			int vehicleIndex=UnityEngine.Random.Range(0,currentTravelerVehicle.travelers.Length);
 			currentVehicleIndex=GetVehicleIndex(currentTravelerVehicle.travelers[vehicleIndex]);
-		}while(currentVehicleIndex==lastVehicleIndex);
+		}while(currentVehicleIndex==lastVehicleIndex && Array.Exists(currentTravelerVehicle.travelers,t=>GetVehicleIndex(t)!=lastVehicleIndex));
 		lastVehicleIndex=currentVehicleIndex;
 		Debug.Log("Vehicles asked: "+travelerVehicleStops[currentVehicleIndex].name);
 

@@ -238,6 +238,7 @@ public class TypeAnimalWords : MainGameScript
         else if(state==FadeState.VISIBLE)
         {
             DoAsk();
+            canClick = false;
         }
     }
 }

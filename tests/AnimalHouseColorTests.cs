@@ -18,10 +18,13 @@ public class AnimalHouseColorTests
 
     static string Wrong(int k) => "Answer" + Enumerable.Range(0, 5).Where(i => Shown("Answer" + i) != Mix()).ElementAt(k);
 
-    [Fact]
-    public void PlayerWinsTheWholeGame()
+    // Seed 19 leaves only the two entries of one colour for the last two rounds.
+    [Theory]
+    [InlineData(1)]
+    [InlineData(19)]
+    public void PlayerWinsTheWholeGame(int seed)
     {
-        using (GameLog log = new GameLog())
+        using (GameLog log = new GameLog(seed))
         {
             AnimalHouseColorScene.Build();
             EngineHost.Frame();

@@ -41,6 +41,29 @@ public class DwarfsCalcGameTests
     }
 
     [Fact]
+    public void AStoryRepeatsOnlyWhenNoOtherIsLeftAndAllAreAskedAgainOnceUsed()
+    {
+        using (GameLog log = new GameLog(2))
+        {
+            // Two definitions of one story, one of another, and a round more than definitions.
+            DwarfsCalcGame game = DwarfsCalcGameScene.Build();
+            game._dwarfsCalcDefinitions[1].storyID = game._dwarfsCalcDefinitions[0].storyID;
+            game.toAsk = 4;
+            EngineHost.Frame();
+            List<string> pictures = new List<string>();
+            for (int round = 0; round < 4; round++)
+            {
+                EngineHost.Advance(2);
+                pictures.Add(Scene.Find("Picture(Clone)").GetComponent<ObjectSequence>().CurrentChild.name);
+                EngineHost.Click(Box(true));
+            }
+            EngineHost.Advance(1);
+            Assert.Equal(new[] { "TreiPurcelusi", "AlbaCaZapada", "ScufitaRosie" }, pictures.Take(3));
+            Assert.True(log.Won);
+        }
+    }
+
+    [Fact]
     public void WrongSumsCostOneLifeEachAndTheLastLifeEndsTheGame()
     {
         using (GameLog log = new GameLog())

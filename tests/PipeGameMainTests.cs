@@ -32,7 +32,8 @@ public class PipeGameMainTests
                         Scene.Click(tile);
                     }
                 }
-                Assert.NotNull(Scene.Find("Line1"));
+                // The line takes its drawer's sorting layer.
+                Assert.Equal("foreground4", Scene.Find("Line1").GetComponent<LineRenderer>().sortingLayerName);
                 EngineHost.Advance(5);
             }
             Assert.Equal("BrightCity", Scene.Find("City").GetComponent<SpriteRenderer>().sprite.name);
@@ -79,6 +80,13 @@ public class PipeGameMainTests
             PipeGameLevel good = Scene.Find("Good").GetComponent<PipeGameLevel>();
             Scene.Find("Good0").transform.set2DRotation(0);
             Scene.Find("Good1").transform.set2DRotation(0);
+            good.CheckPath();
+            Assert.True(good.pathIsComplete);
+            // A pair of openings ahead of the one the start station touches, as on a cross piece.
+            Pipe pipe = Scene.Find("Good0").GetComponent<PipeElement>().activePipe;
+            BoxCollider2D middle = pipe.gameObject.AddComponent<BoxCollider2D>();
+            middle.size = new Vector2(.1f, .1f);
+            pipe.colliders = new[] { new Pipe.ColliderPair { col1 = middle, col2 = middle }, pipe.colliders[0] };
             good.CheckPath();
             Assert.True(good.pathIsComplete);
             // Good0 now points into the side of Good1, which has no opening there.

@@ -23,6 +23,12 @@ public class SeasonMatchGameTests
             for (int round = 0; round < 4; round++)
             {
                 Assert.False(log.Won);
+                // Hovering an answer says its season once, whatever the round.
+                EngineHost.SetMouse(Vector3.zero);
+                EngineHost.Frame();
+                EngineHost.SetMouse(Scene.Find(Answers(true).Single()));
+                EngineHost.Frame();
+                Assert.Single(Object.FindObjectsOfType<AudioSource>(), s => s.isPlaying && s.clip.name.EndsWith("Answer"));
                 Scene.Click(Answers(true).Single());
                 EngineHost.Advance(4.5f);
             }

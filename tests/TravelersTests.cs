@@ -33,6 +33,27 @@ public class TravelersTests
     }
 
     [Fact]
+    public void AStopIsAskedAgainWhenTheTravellerHasNoOther()
+    {
+        using (GameLog log = new GameLog())
+        {
+            Travelers game = TravelersScene.Build();
+            foreach (TravelerVehicle traveller in game.travelerSequence.GetComponentsInChildren<TravelerVehicle>(true))
+            {
+                traveller.travelers = new[] { game.travelerVehicleStops[0] };
+            }
+            EngineHost.Frame();
+            for (int round = 0; round < 2; round++)
+            {
+                Scene.Click("Aeroport");
+                EngineHost.Advance(3);
+            }
+            Assert.Equal(2, log.Lines.Count(l => l == "Good!"));
+            Assert.True(log.Won);
+        }
+    }
+
+    [Fact]
     public void WrongStopsCostLivesUntilTheGameIsLost()
     {
         using (GameLog log = new GameLog())

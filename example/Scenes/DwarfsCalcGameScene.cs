@@ -20,7 +20,7 @@ public static class DwarfsCalcGameScene
         game._relistenButton = Scene.Button("ReListen", null, 7, 3);
         game._grayScaleMat = new Material { name = "Grayscale" };
 
-        // A new pick must differ in story from the last and be unused: one definition a story, all asked.
+        // A new pick is unused and, where it can be, of another story than the last: one definition a story, all asked.
         game.toAsk = 3;
         game._dwarfsCalcDefinitions = new List<DwarfsCalcDefinition>
         {
