@@ -6,9 +6,8 @@ public static class GameObjectExtension
     {
         T componentIn = target.GetComponent<T>();
 
-        // The cast to Object uses Unity's null check, so a destroyed component also counts as
-        // missing.
-        if ((Object)componentIn != null)
+        // Unity's null check counts a destroyed component as missing too.
+        if (componentIn != null)
         {
             return componentIn;
         }

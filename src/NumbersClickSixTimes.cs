@@ -118,7 +118,7 @@ public class NumbersClickSixTimes : MainGameScript
                     int targetIndex = System.Array.IndexOf(clickButtons, target);
 
                     // The number's child index is 0-based, so child 4 stands for 5.
-                    if ((uint)(clickNumbers[targetIndex].CurrentChildIndex + 1) == currentNumber)
+                    if (clickNumbers[targetIndex].CurrentChildIndex + 1 == currentNumber)
                     {
                         canClick = false;
                         Debug.Log("Good!");
@@ -140,7 +140,7 @@ public class NumbersClickSixTimes : MainGameScript
                             }
                         }
 
-                        ParticleSystemCleaner starsInstance = Instantiate(starsFX, target.transform.position, Quaternion.identity) as ParticleSystemCleaner;
+                        ParticleSystemCleaner starsInstance = Instantiate(starsFX, target.transform.position, Quaternion.identity);
                         // The next round waits for the star effect to finish.
                         starsInstance.ParticleSystemDone += StarsFX_ParticleSystemDone;
                     }

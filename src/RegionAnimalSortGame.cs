@@ -104,11 +104,11 @@ public class RegionAnimalSortGame : MainGameScript
 		_defRandom.randomRule.addBlock(_defRandom.randomRule.getLastBlock() == 0 ? 1 : 0);
 
 		//spawn the animal
-		_spawnedAnimal = Instantiate(_definition._animals[new Randomizer(_definition._animals).getRandom()], _framePosition.position, base.transform.rotation);
+		_spawnedAnimal = Instantiate(_definition._animals[new Randomizer(_definition._animals).getRandom()], _framePosition.position, transform.rotation);
 		_spawnedAnimal.SetActive(true);
 
 		//Spawn the shape
-		_spawnedShape = Instantiate(_definition._shapes[new Randomizer(_definition._shapes).getRandom()], _definition._position.position, base.transform.rotation);
+		_spawnedShape = Instantiate(_definition._shapes[new Randomizer(_definition._shapes).getRandom()], _definition._position.position, transform.rotation);
 		_spawnedShape.SetActive(true);
 		DOTweenModuleSprite.DOFade(_spawnedShape.GetComponent<SpriteRenderer>(), 1, 0.5f).From(0);
 		_spawnedShape.GetOrAddComponent<MouseEventSystem>().MouseEvent += OnShapeClick;
@@ -243,7 +243,7 @@ public class RegionAnimalSortGame : MainGameScript
 
 			StopCoroutine(_doneCoroutine);
 
-			Instantiate(_badTargetClickFX, target.transform.position, base.transform.rotation);
+			Instantiate(_badTargetClickFX, target.transform.position, transform.rotation);
 			// Fades the current child of the parent sequence, the shape that was clicked.
 			DOTweenModuleSprite.DOFade(target.transform.parent.GetComponent<ObjectSequence>().CurrentChild.GetComponent<SpriteRenderer>(), 0, 0.5f);
 

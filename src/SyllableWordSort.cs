@@ -158,7 +158,7 @@ public class SyllableWordSort : MainGameScript
 
                         uint randomIndex = _imageTextSequence.CurrentChild.GetComponent<ObjectSequence>().CurrentChildIndex;
                         
-                        currentActiveBox.setCurrentChildIndex((int) randomIndex);
+                        currentActiveBox.setCurrentChildIndex(randomIndex);
                         SpriteRenderer spriteToFade =
                             currentActiveBox.CurrentChild.GetComponent<SpriteRenderer>();
 

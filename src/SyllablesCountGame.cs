@@ -150,7 +150,7 @@ public class SyllablesCountGame : MainGameScript
 					s.DOFade(1, 0.35f);
 				}
 
-				Instantiate(_effect, _currentWordSequence.transform.position, base.transform.rotation).ParticleSystemDone += EffectDone;
+				Instantiate(_effect, _currentWordSequence.transform.position, transform.rotation).ParticleSystemDone += EffectDone;
 			}
 			else
 			{
