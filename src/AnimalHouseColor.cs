@@ -149,18 +149,15 @@ public class AnimalHouseColor : MainGameScript
     {
         _house.setCurrentChildIndex(0);
         _answerColorShapeRandom = new Randomizer(_firsColorShape.children);
-        int i = 0;
         for (int k=0;k< _answerColorShapes.Length;k++)
         {
             ObjectSequence os = _answerColorShapes[k];
             // Staggers the rise of each shape by 0.01 s; for example, the third shape starts 0.02
             // s late.
-            int index = i;
             os.transform.position = new Vector3(xPositions[k], os.transform.position.y, os.transform.position.z);
             os.setCurrentChildIndex(_answerColorShapeRandom.getRandom());
             os.CurrentChild.GetComponent<SpriteRenderer>().color = Color.white;
-            os.transform.DOLocalMoveY(-3, .5f).From(-8).SetEase(Ease.OutBack).SetDelay(index * .01f);
-            i++;
+            os.transform.DOLocalMoveY(-3, .5f).From(-8).SetEase(Ease.OutBack).SetDelay(k * .01f);
         }
 
 

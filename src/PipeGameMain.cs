@@ -125,7 +125,7 @@ public class PipeGameMain : MainGameScript
             _pipeLevel.canClick = false;
             _goodFXSoundclip.Play();
             Debug.Log("Good!");
-            ParticleSystemCleaner effect = Instantiate(_starsEffect, Vector3.zero, transform.rotation);
+            Instantiate(_starsEffect, Vector3.zero, transform.rotation);
         }
         else
         {

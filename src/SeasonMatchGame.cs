@@ -269,8 +269,6 @@ public class SeasonMatchGame : MainGameScript
         int count = 0;
         foreach (ObjectSequence season in _seasons)
         {
-            int localCount = count;
-
             foreach (SpriteRenderer sr in season.GetComponentsInChildren<SpriteRenderer>(true))
             {
                 // Undoes the fades of the previous round.
@@ -278,7 +276,7 @@ public class SeasonMatchGame : MainGameScript
             }
 
             // WaitForCompletion is not yielded, so all the moves run together.
-            season.transform.DOMove(positions[localCount], _moveInDuration).SetEase(_moveInEase).WaitForCompletion();
+            season.transform.DOMove(positions[count], _moveInDuration).SetEase(_moveInEase).WaitForCompletion();
 
             count++;
         }

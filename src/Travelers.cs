@@ -172,7 +172,7 @@ public class Travelers : MainGameScript
 				canClick = false;
 				Debug.Log("Good!");
 				goodFXSoundclip.Play();
-				ParticleSystemCleaner particle=Instantiate(starsFX,target.transform.position, Quaternion.identity);
+				Instantiate(starsFX,target.transform.position, Quaternion.identity);
 
 				if(vehiclesTransform[currentVehicleIndex].name=="avion"){
 					vehiclesTransform[currentVehicleIndex].DOMove(vehiclesMovePosition[currentVehicleIndex].position,vehicleMoveSpeed).SetEase(Ease.InQuad).OnComplete(AvionFirstMoveDone);

@@ -156,7 +156,7 @@ public class TypeAnimalWords : MainGameScript
                 {
                     // The wrong-letter list is cleared when the position moves on.
                     badLetterClicked = new List<ObjectSequence>();
-                    ParticleSystemCleaner ps = Instantiate(starsFX, target.transform.position, Quaternion.identity);
+                    Instantiate(starsFX, target.transform.position, Quaternion.identity);
                     blinkingCursor.position = new Vector3(lettersWritten[goodAnimalIndex][currentLetterWrittenIndex].transform.position.x, blinkingCursor.position.y, blinkingCursor.position.z);
                     if (lettersWritten[goodAnimalIndex][currentLetterWrittenIndex].CurrentChild.name == "i")
                     {
