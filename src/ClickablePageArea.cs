@@ -43,7 +43,7 @@ public class ClickablePageArea : MonoBehaviour
         _areaRenderer = gameObject.AddComponent<SpriteRenderer>();
         _areaRenderer.sprite = spr;
         _areaRenderer.sortingLayerName = layerName;
-        _areaRenderer.color = new Vector4(0, 0, 0, 0); // 100 % Transparent
+        _areaRenderer.color = Vector4.zero; // 100 % Transparent
 
         BoxCollider2D collider = gameObject.AddComponent<BoxCollider2D>();
         // The collider matches the sprite bounds, so the whole invisible area is clickable.

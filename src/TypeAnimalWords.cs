@@ -97,7 +97,7 @@ public class TypeAnimalWords : MainGameScript
         else
         {
  
-            blinkingCursor.localScale = new Vector3(1, 1, 1);
+            blinkingCursor.localScale = Vector3.one;
         }
 
         blinkingCursorEffect = BlinkingCursorEffect();
@@ -165,7 +165,7 @@ public class TypeAnimalWords : MainGameScript
                     else
                     {
 
-                        blinkingCursor.localScale = new Vector3(1, 1, 1);
+                        blinkingCursor.localScale = Vector3.one;
                     }
                 }
 
