@@ -317,7 +317,7 @@ public class AsteroidShipDefendGame : MainGameScript
     {
         // The calculation appears only once every target asteroid has been clicked; until then
         // clicks are reopened.
-        if (!_spawnedAsteroids.Any(_temAsteroid => _temAsteroid._selectedAsTarget && !_temAsteroid._clicked))
+        if (!_spawnedAsteroids.Any(asteroid => asteroid._selectedAsTarget && !asteroid._clicked))
             DisplayCalc();
         else
             canClick = true;

@@ -38,10 +38,10 @@ public class CalcBox : MonoBehaviour {
         // frame after other updates.
         if (_answerTerm.currentNumber <= 9)
         {
-            Vector3 LOCAL = _answerTerm.numbers[0].transform.localPosition;
-            if (_answerTerm.numbers[1].transform.localPosition != LOCAL)
+            Vector3 firstDigitPosition = _answerTerm.numbers[0].transform.localPosition;
+            if (_answerTerm.numbers[1].transform.localPosition != firstDigitPosition)
             {
-                _answerTerm.numbers[1].transform.localPosition = LOCAL;
+                _answerTerm.numbers[1].transform.localPosition = firstDigitPosition;
             }
         }
     }

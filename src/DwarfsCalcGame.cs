@@ -82,25 +82,25 @@ public class DwarfsCalcGame : MainGameScript
 	{
 		Clear ();
 		DwarfsCalcDefinition selected = null;
-		bool notSelected = false;
+		bool validPick = false;
 		// Once every definition has been asked, they may all be asked again.
 		if (_usedDefintions.Count >= _dwarfsCalcDefinitions.Count)
 			_usedDefintions.Clear ();
 		bool otherStoryLeft = _dwarfsCalcDefinitions.Exists (d => !_usedDefintions.Contains (d) && d.storyID != _lastDefinition?.storyID);
 		// Redraws until the pick has not been used yet and, while an unused definition of another
 		// story is left, differs in story from the previous one.
-		while (notSelected == false) {
-			notSelected = true;
+		while (validPick == false) {
+			validPick = true;
 			if (!_definitionRandom.randomRule.hasNumbersLeft ())
 				_definitionRandom.randomRule.Reset ();
 			selected = _dwarfsCalcDefinitions [_definitionRandom.getRandom ()];
 			if (_lastDefinition != null) {
 				if ((otherStoryLeft && _lastDefinition.storyID == selected.storyID) || _usedDefintions.Contains (selected))
-					notSelected = false;
+					validPick = false;
 				else
-					notSelected = true;
+					validPick = true;
 			} else
-				notSelected = true;
+				validPick = true;
 		}
 		_lastDefinition = selected;
 		// Entries are removed only once all are used, so each definition is picked once before any

@@ -125,15 +125,15 @@ public class RegionAnimalSortGame : MainGameScript
 		// blocked so no other shape repeats it.
 		Component[] comps = _otherShapes[0].SavedComponents;
 
-		string animal = "";
+		string shapeToExclude = "";
 
 		// Rectangle and square names are cut at '('; other shape names are cut at the first '_'.
 		if (_spawnedShape.name.StartsWith("dreptunghi") || _spawnedShape.name.StartsWith("patrat"))
-			animal = _spawnedShape.name.Split('(')[0];
+			shapeToExclude = _spawnedShape.name.Split('(')[0];
 		else
-			animal = _spawnedShape.name.Split('_')[0];
+			shapeToExclude = _spawnedShape.name.Split('_')[0];
 
-		int[] arr = GetUsedIndex(comps, animal);
+		int[] arr = GetUsedIndex(comps, shapeToExclude);
 		for (int i = 0; i < arr.Length; i++)
 		{
 			_otherShapesRandom.randomRule.addBlock(arr[i]);

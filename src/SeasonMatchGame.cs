@@ -130,21 +130,22 @@ public class SeasonMatchGame : MainGameScript
 
         // Blocking the correct and the shown season leaves, with 4 seasons, exactly the two
         // remaining indices as distractors.
-        Randomizer r = new Randomizer(_seasons, false);
-        r.randomRule.addBlock(_nextSeasonIndex);
-        r.randomRule.addBlock(_currentSeasonIndex);
+        Randomizer distractorRandom = new Randomizer(_seasons, false);
+        distractorRandom.randomRule.addBlock(_nextSeasonIndex);
+        distractorRandom.randomRule.addBlock(_currentSeasonIndex);
 
-        int[] a = new int[]{ _nextSeasonIndex, r.getRandom(false), r.getRandom(false)};
+        int[] answerIndexes = new int[]{ _nextSeasonIndex, distractorRandom.getRandom(false), distractorRandom.getRandom(false)};
 
         _mainSeason.setCurrentChildIndex(_currentSeasonIndex);
 
         // The shuffle puts the correct answer in a random slot.
-        ArrayUtils.randomize(ref a);
+        ArrayUtils.randomize(ref answerIndexes);
 
-        // Slot b takes a[b - 1]. Since a has three entries, exactly four sequences are expected.
+        // Slot b takes answerIndexes[b - 1]. Since it has three entries, exactly four sequences are
+        // expected.
         for (int b = 1; b < seasonCount; b++)
         {
-            _seasons[b].setCurrentChildIndex(a[b - 1]);
+            _seasons[b].setCurrentChildIndex(answerIndexes[b - 1]);
             if (_seasons[b].GetComponent<SequenceMouseEvent>() == null)
                 _seasons[b].gameObject.AddComponent<SequenceMouseEvent>().MouseEvent += OnSeasonClick;
         }

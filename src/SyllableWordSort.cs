@@ -227,17 +227,17 @@ public class SyllableWordSort : MainGameScript
         // index, or the voice and picture would disagree.
         _imageTextSequence.setCurrentChildIndex(_sequence[_sequenceRandom.randomRule.getLastBlock()]);
         
-        ObjectSequence boxTexts = _imageSequence.CurrentChild.GetComponent<ObjectSequence>();
+        ObjectSequence groupImages = _imageSequence.CurrentChild.GetComponent<ObjectSequence>();
         
-        ObjectSequence middleName = _imageTextSequence.CurrentChild.GetComponent<ObjectSequence>();
+        ObjectSequence groupTexts = _imageTextSequence.CurrentChild.GetComponent<ObjectSequence>();
         
-        boxTexts.setCurrentChildIndex(_wordSequenceRandomnes[_sequence[_sequenceRandom.randomRule.getLastBlock()]].getRandom());
+        groupImages.setCurrentChildIndex(_wordSequenceRandomnes[_sequence[_sequenceRandom.randomRule.getLastBlock()]].getRandom());
 
-        middleName.setCurrentChildIndex(boxTexts.CurrentChildIndex);
+        groupTexts.setCurrentChildIndex(groupImages.CurrentChildIndex);
 
         // The voice clip is looked up by the text child's name, so clip names must match those
         // object names.
-        soundToPlay = middleName.CurrentChild.name;
+        soundToPlay = groupTexts.CurrentChild.name;
         
 
         _canClick = true;

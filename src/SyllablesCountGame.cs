@@ -52,7 +52,7 @@ public class SyllablesCountGame : MainGameScript
 
 		foreach (ObjectSequence os in _syllableNumbers)
 		{
-			os.gameObject.AddComponent<SequenceMouseEvent>().MouseEvent += _syllableNumberClick;
+			os.gameObject.AddComponent<SequenceMouseEvent>().MouseEvent += OnSyllableNumberClick;
 		}
 
 		MouseEventProccessor.Instance.captureMouseMouveEvents = true;
@@ -130,7 +130,7 @@ public class SyllablesCountGame : MainGameScript
 			SoundManager.getInstance().Play(SoundManager.getInstance().getLayerByName("VOICE").getSoundByName(name));
 	}
 
-	private void _syllableNumberClick(ObjectSequence target, MouseEventType type)
+	private void OnSyllableNumberClick(ObjectSequence target, MouseEventType type)
 	{
 		if (type == MouseEventType.CLICK && _canClick)
 		{
